@@ -169,6 +169,7 @@ public class EfectosCoche : MonoBehaviour {
 				Mathf.Abs(ground_hit_rueda_trasera_izquierda.sidewaysSlip) >= script_parametros_coche.GetSidewaysSlipMinimoDerrape())
 			{
 				sound_derrape.mute = false;
+				driftando = true;
 				sound_derrape.volume = 0.4f;
 				objeto_particulas_derrape_asfalto.SetActive(true);
 			}
@@ -176,12 +177,14 @@ public class EfectosCoche : MonoBehaviour {
 				Mathf.Abs(ground_hit_rueda_trasera_izquierda.sidewaysSlip) < script_parametros_coche.GetSidewaysSlipMinimoDerrape())
 			{
 				sound_derrape.mute = true;
+				driftando = false;
 				objeto_particulas_derrape_asfalto.SetActive(false);
 			}
 		}
 		else
 		{
 			sound_derrape.mute = true;
+			driftando = false;
 			objeto_particulas_derrape_asfalto.SetActive(false);
 		}
 	}

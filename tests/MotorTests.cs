@@ -70,4 +70,22 @@ public class MotorTests
 		Assert.Equal(10000, Motor.GetRpm());
 		Assert.Equal(8000, Velocimetro.GetRpm());
 	}
+
+	[Fact]
+	public void DerrapandoEnTierraLasVueltasOscilanAlrededorDe7000 ()
+	{
+		DespuesDeLaSalida(400);
+		foreach (WheelCollider rueda in Ruedas) {rueda.groundCollider = GameObject.Find("Tierra").GetComponent<Collider>();}
+		Ruedas[3].sidewaysSlip = 0.5f;
+		Escena.Esperar(2f);
+		for (int i = 0; i < 50; i++)
+		{
+			Escena.Esperar(0.02f);
+			Assert.InRange(Motor.GetRpm(), 6900, 7100);
+		}
+
+		Ruedas[3].sidewaysSlip = 0.1f;
+		Escena.Esperar(2f);
+		Assert.Equal(3 * 400 * 3.5f, Motor.GetRpm(), 0);
+	}
 }
