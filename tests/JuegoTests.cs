@@ -11,13 +11,12 @@ public class JuegoTests
 	ParametrosCoche Parametros => coche.GetComponent<ParametrosCoche>();
 	WheelCollider[] Ruedas => Escena.Ruedas(coche);
 	EfectosCoche Efectos => coche.GetComponent<EfectosCoche>();
-	Motor Motor => coche.GetComponent<Motor>();
 	GameObject[] Explosiones => GameObject.Find("PoolManager").GetComponent<PoolManager>().explosiones;
 	AudioSource SonidoDerrape => coche.GetComponents<AudioSource>().Single(a => a.clip == Efectos.clip_derrape_asfalto);
 
 	void Suelo (string nombre)
 	{
-		foreach (WheelCollider rueda in Ruedas) {rueda.groundCollider = nombre == null ? null : GameObject.Find(nombre).GetComponent<Collider>();}
+		foreach (WheelCollider rueda in Ruedas) {rueda.groundCollider = GameObject.Find(nombre).GetComponent<Collider>();}
 	}
 
 	void Derrape (float slip)
