@@ -23,7 +23,7 @@ public class EfectosMonoplazaIA : MonoBehaviour {
 	public virtual void FixedUpdate () {
 		
 		// Sampled on the physics step; Update reads the last stored value.
-		velocidad_rigidbody = rigidbody.velocity.magnitude * 1;
+		velocidad_rigidbody = rigidbody.velocity.magnitude;
 	}
 	
 	public virtual void  Update (){

@@ -20,10 +20,6 @@ public class RPM : MonoBehaviour {
 	public bool rpm_modo_0;
 	public bool rpm_modo_1;
 	
-	public RPM(){
-		
-	}
-		
 	// Use this for initialization
 	void Awake () {
 		script_parametros_coche = this.GetComponent<ParametrosCoche>();
@@ -52,7 +48,7 @@ public class RPM : MonoBehaviour {
 		if(rpm_modo_0)
 		{
 			if (script_gestionar_salida.GetSalidaPermitida () == false) {
-				if (!(script_control_coche_player.GetInputMotor () <= 0)) {
+				if (script_control_coche_player.GetInputMotor () > 0) {
 					// Rises 20000 per second while the throttle is held before the start, so it
 					// climbs from 1000 to the 8000 cap in about 0.35 s.
 					this.rpm += 20000 * Time.deltaTime;
