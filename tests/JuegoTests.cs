@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job of the game, through the example's scene and the stand-in's frames.</summary>
+/// <summary>The game's features, through the example's scene and the stand-in's frames.</summary>
 public class JuegoTests
 {
 	readonly GameObject coche = Escena.Construir();
