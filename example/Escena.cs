@@ -73,6 +73,13 @@ public static class Escena
 		return new[] { parametros.GetWheelColliderDelanteroIzquierdo(), parametros.GetWheelColliderDelanteroDerecho(), parametros.GetWheelColliderTraseroIzquierdo(), parametros.GetWheelColliderTraseroDerecho() };
 	}
 
+	/// <summary>Puts all four wheels on the ground named suelo, or in the air for "aire".</summary>
+	public static void Pisar (GameObject coche, string suelo)
+	{
+		Collider collider = suelo == "aire" ? null : GameObject.Find(suelo).GetComponent<Collider>();
+		foreach (WheelCollider rueda in Ruedas(coche)) {rueda.groundCollider = collider;}
+	}
+
 	/// <summary>Runs t seconds of frames.</summary>
 	public static void Esperar (float t)
 	{

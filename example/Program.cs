@@ -29,10 +29,7 @@ while ((linea = Console.ReadLine()) != null)
 				ia.rigidbody.velocity = new Vector3(0, 0, Numero(1));
 				ia.transform.position = coche.transform.position + new Vector3(Numero(2), 0, 0);
 				break;
-			case "suelo":
-				Collider suelo = p[1] == "aire" ? null : GameObject.Find(p[1]).GetComponent<Collider>();
-				foreach (WheelCollider r in ruedas) r.groundCollider = suelo;
-				break;
+			case "suelo": Escena.Pisar(coche, p[1]); break;
 			case "esperar": Escena.Esperar(Numero(1)); Console.WriteLine(Estado()); break;
 			default: Console.WriteLine($"no entiendo: {linea}"); break;
 		}

@@ -14,11 +14,6 @@ public class JuegoTests
 	GameObject[] Explosiones => GameObject.Find("PoolManager").GetComponent<PoolManager>().explosiones;
 	AudioSource SonidoDerrape => coche.GetComponents<AudioSource>().Single(a => a.clip == Efectos.clip_derrape_asfalto);
 
-	void Suelo (string nombre)
-	{
-		foreach (WheelCollider rueda in Ruedas) {rueda.groundCollider = GameObject.Find(nombre).GetComponent<Collider>();}
-	}
-
 	void Derrape (float slip)
 	{
 		Ruedas[2].sidewaysSlip = Ruedas[3].sidewaysSlip = slip;
@@ -57,7 +52,7 @@ public class JuegoTests
 		Assert.False(Efectos.shadow.activeSelf);
 		Assert.Equal(-0.5f, coche.rigidbody.velocity.y, 3);
 
-		Suelo("Asfalto");
+		Escena.Pisar(coche, "Asfalto");
 		Escena.Esperar(0.1f);
 		Assert.False(GameObject.Find("Sonido_Motor").GetComponent<AudioSource>().mute);
 		Assert.True(Efectos.shadow.activeSelf);
@@ -66,7 +61,7 @@ public class JuegoTests
 	[Fact]
 	public void EnTierraElDerrapeSuenaYLevantaParticulasYLaEstelaSigueLaVelocidad ()
 	{
-		Suelo("Tierra");
+		Escena.Pisar(coche, "Tierra");
 		coche.rigidbody.velocity = new Vector3(0, 0, 25);
 		Derrape(-0.3f);
 		Escena.Esperar(0.1f);

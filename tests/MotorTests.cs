@@ -75,7 +75,7 @@ public class MotorTests
 	public void DerrapandoEnTierraLasVueltasOscilanAlrededorDe7000 ()
 	{
 		DespuesDeLaSalida(400);
-		foreach (WheelCollider rueda in Ruedas) {rueda.groundCollider = GameObject.Find("Tierra").GetComponent<Collider>();}
+		Escena.Pisar(coche, "Tierra");
 		Ruedas[3].sidewaysSlip = 0.5f;
 		Escena.Esperar(2f);
 		for (int i = 0; i < 50; i++)
