@@ -92,10 +92,9 @@ public class JuegoTests
 	[Fact]
 	public void LaCurvaDeLaSuperficieLlegaALasCuatroRuedas ()
 	{
-		foreach (string superficie in new[] { "Tierra", "Asfalto" })
+		foreach ((string superficie, CurvaDeFriccion curva) in new[] { ("Tierra", Parametros.curvas_tierra[0]), ("Asfalto", Parametros.curvas_asfalto[0]) })
 		{
 			Parametros.EstablecerParametrosWheelColliders(superficie, 0);
-			CurvaDeFriccion curva = superficie == "Tierra" ? Parametros.curvas_tierra[0] : Parametros.curvas_asfalto[0];
 			Assert.All(Ruedas, r => Assert.Equal(
 				(curva.forward_friction_extremum_slip, curva.forward_friction_extremum_value, curva.forward_friction_asymptote_slip, curva.forward_friction_asymptote_value, curva.forward_friction_stiffness_factor,
 				curva.sideways_friction_extremum_slip, curva.sideways_friction_extremum_value, curva.sideways_friction_asymptote_slip, curva.sideways_friction_asymptote_value, curva.sideways_friction_stiffness_factor),
